@@ -1,0 +1,13 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// A city groups its missions into mission groups.
+/// </summary>
+[System.Serializable]
+public class City
+{
+    public string Name;
+    public int Id;
+    public List<MissionGroup> MissionGroups;
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Gamestrap
+{
+    [AddComponentMenu("UI/Gamestrap UI/Shadow")]
+    public class ShadowEffect : Shadow
+    {
+    }
+}

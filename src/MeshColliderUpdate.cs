@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// Bakes the current skinned pose into a new mesh for the collider, so hits match the animated
+/// body.
+/// </summary>
+public class MeshColliderUpdate : MonoBehaviour
+{
+    private SkinnedMeshRenderer meshRenderer;
+    private MeshCollider collider;
+
+    private void FixedUpdate()
+    {
+    }
+
+    private void Awake()
+    {
+        meshRenderer = gameObject.GetComponent<SkinnedMeshRenderer>();
+        collider = gameObject.GetComponent<MeshCollider>();
+    }
+
+    public void UpdateCollider()
+    {
+        Mesh mesh = new Mesh();
+        meshRenderer.BakeMesh(mesh);
+        // Setting the mesh to null first makes the collider rebuild even if the same mesh is
+        // assigned.
+        collider.sharedMesh = null;
+        collider.sharedMesh = mesh;
+    }
+} 

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace NavMeshExtension
+{
+    public class NavMeshManager : MonoBehaviour
+    {
+
+        public Material meshMaterial;
+        [HideInInspector]
+        public bool rendererToggle = true;
+    }
+}

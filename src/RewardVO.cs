@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Reward amounts for winning a mission; the success screen shows only Coin.
+/// </summary>
+[System.Serializable]        
+public class RewardVO
+{
+    public int Coin;
+    public int Energy;
+}
