@@ -99,8 +99,8 @@ public class Citizen : MonoBehaviour
     // front dead or back dead
     public void Hit(bool isBack,bool isHeadshot)
     {        
-        // Damage is the weapon's BaseDamage, so a hit of 100 or more kills a fresh citizen in one
-        // shot. Health keeps falling on later hits, so Death can run more than once.
+        // Damage is the weapon's BaseDamage plus its upgrades, so a hit of 100 or more kills a fresh
+        // citizen in one shot. Health keeps falling on later hits, so Death can run more than once.
         Health -= WeaponsManager.Instance.SelectedWeapon.Damage;
 
         if (Health <= 0)

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// A city groups its missions into mission groups.
 /// </summary>
 [System.Serializable]
-public class City
+public partial class City
 {
     public string Name;
     public int Id;

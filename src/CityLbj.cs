@@ -1,13 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-[System.Serializable]
-public class City
+public partial class City
 {
-    public int Id;
-    public string Name;
-    public List<MissionGroup> MissionGroups;
-
     /// <summary>
     /// Completed becomes true only if every group is complete. An empty list counts as complete,
     /// and a null list throws.
@@ -32,12 +27,8 @@ public class City
     public int Star { get; set; }
 }
 
-[System.Serializable]
-public class MissionGroup
+public partial class MissionGroup
 {
-    public int Id;
-    public List<Mission> Missions;
-
     public void SetCompleted()
     {
         Completed = true;
@@ -52,14 +43,11 @@ public class MissionGroup
 
     }
 
-    public bool Completed;
     public int Star;
 }
 
-[System.Serializable]
-public class Mission
+public partial class Mission
 {
-    public int Id;
     public string MissionText;
 
     public int TimeLimit;
@@ -73,15 +61,9 @@ public class Mission
     public List<int> Coordinates;
     public List<int> Citizens;
     public List<int> Timers;
-
-    public RewardVO FirstReward;
-    public RewardVO ReplayReward;
-
-    public bool Completed;
 }
 
-[System.Serializable]
-public class RewardVO
+public partial class RewardVO
 {
     public int Gold;
     public int Diamond;

@@ -14,7 +14,7 @@ public class EnergyBuyPopupController : MonoBehaviour
 
     public void WatchVideoClicked()
     {
-
+        SDKManager.GetInstance().AdShowRequest_Unity(3, 4, "");
     }
 
     public void BuyEnergyClicked()

@@ -3,18 +3,8 @@ using UnityEngine;
 /// <summary>
 /// Enums to be used to categorize cases.
 /// </summary>
-public class Enums
+public partial class Enums
 {
-    /// <summary>
-    /// Types of Available Screens
-    /// </summary>
-    public enum Screen { Splash, Cities, Weapons, Settings, About, PlayScreen, Preparation}
-
-    /// <summary>
-    /// Types of Gold
-    /// </summary>
-    public enum CoinType { Gold,Diamond}
-
     /// <summary>
     /// Types of Buttons
     /// </summary>
@@ -40,12 +30,6 @@ public class Enums
         MaxZoom,
         Clip
     }
-    public enum Action
-    {
-        Run,
-        Walk
-    }
-
     public enum HealthType
     {
         Min,
@@ -55,12 +39,5 @@ public class Enums
     {
         Min,
         Max
-    }
-
-    public enum GameOverType
-    {
-        None,
-        CitizenDead,
-        MissionFailed
     }
 }

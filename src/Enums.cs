@@ -1,20 +1,7 @@
 using UnityEngine;
 
-public class Enums
+public partial class Enums
 {
-    /// <summary>
-    /// Used as keys for a weapon's upgrade levels and upgrade tables.
-    /// </summary>
-    public enum Upgrade
-    {
-        Muzzle,
-        Ammo,
-        Body,
-        Grip,
-        Scope,
-        Clip
-    }
-
     public enum Action
     {
         Spawn,
@@ -38,14 +25,22 @@ public class Enums
         WeaponUpgrade,
         WeaponBuy,
         Mission,
-        Game    
+        Game,
+        Cities,
+        Weapons,
+        Settings,
+        About,
+        PlayScreen,
+        Preparation
     }
 
     public enum GameOverType
     {
         Escaped,
         Timing,
-        CitizenDead
+        CitizenDead,
+        None,
+        MissionFailed
     }
 
     /// <summary>

@@ -176,6 +176,7 @@ public class LevelsManager : MonoBehaviour
             {
                 for (int j = 0; j < Cities[i].MissionGroups.Count; j++)
                 {
+                    Cities[i].MissionGroups[j].SetCompleted();
                     if (!Cities[i].MissionGroups[j].Completed)
                     {
                         return Cities[i];
@@ -393,6 +394,7 @@ public class LevelsManager : MonoBehaviour
 
             }
         }
+        SavedLevelDataJson = JSON.ToString();
         PlayerPrefs.SetString("LevelSaveData", JSON.ToString());
     }
 

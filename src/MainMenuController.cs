@@ -70,6 +70,6 @@ public class MainMenuController : MonoBehaviour
 
     public void WatchVideoClicked()
     {
-
+        SDKManager.GetInstance().AdShowRequest_Unity(3, 4, "");
     }
 }

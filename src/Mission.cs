@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public class Mission
+public partial class Mission
 {
     public string Name;
     public string Description;

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// Missions inside a city, kept in list order.
 /// </summary>
 [System.Serializable]    
-public class MissionGroup
+public partial class MissionGroup
 {
     public string Name;
     public int Id;

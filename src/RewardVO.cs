@@ -4,7 +4,7 @@ using UnityEngine;
 /// Reward amounts for winning a mission; the success screen shows only Coin.
 /// </summary>
 [System.Serializable]        
-public class RewardVO
+public partial class RewardVO
 {
     public int Coin;
     public int Energy;

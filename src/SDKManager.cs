@@ -64,6 +64,10 @@ public class SDKManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        if (IsUpdateShowBanner)
+        {
+            UpdateShowBanner();
+        }
         // On Android, the Escape key is the system back button.
         if (UpdateToQuit)
         {
@@ -466,7 +470,7 @@ public class SDKManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Update does not call this method, so a caller must call it every frame. Example: with an
+    /// Update calls this every frame while IsUpdateShowBanner is set. Example: with an
     /// interval of 30, m_time drops by deltaTime each frame. Once it reaches 0 or below, the banner
     /// is shown and m_time goes back to 30. Any overshoot below 0 is dropped.
     /// </summary>

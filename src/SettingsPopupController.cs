@@ -16,6 +16,7 @@ public class SettingsPopupController : MonoBehaviour
     {
         MusicSlider = MusicVolumeObject.GetComponent<Slider>();
         SoundSlider = SoundVolumeObject.GetComponent<Slider>();
+        BloodSlider = BloodObject.GetComponent<Slider>();
     }
 
     // Use this for initialization
@@ -32,8 +33,8 @@ public class SettingsPopupController : MonoBehaviour
 
     public void BloodChanged()
     {
-        // Blood is set from MusicSlider; only a value of exactly 1 turns it on.
-        SettingsManager.SetBloodStatus(MusicSlider.value == 1 ? true : false);
+        // Only a blood slider value of exactly 1 turns it on.
+        SettingsManager.SetBloodStatus(BloodSlider.value == 1 ? true : false);
     }
 
     public void SoundVolumeChanged()

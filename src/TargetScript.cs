@@ -94,8 +94,7 @@ public class TargetScript : MonoBehaviour
         // Jumps to the last route marker and turns it into a Run, so the target flees to the exit.
         NextActionIndex = Route.Length - 1;
         var pos = Route[NextActionIndex];
-        actionData = pos.GetComponent<TargetActionData>();
-        actionData.Type = Enums.Action.Run;
+        pos.GetComponent<TargetActionData>().Type = Enums.Action.Run;
     }
 
     void FinishWaitAction()

@@ -59,10 +59,10 @@ public class WeaponListController : MonoBehaviour {
 	public void BuySelectedWeapon(){
 		
 		// The balance checked is the currency the weapon is priced in.
-		if ((selected.PriceType == Enums.CoinType.Coin && CoinMngr.Coin >= selected.Price) ||
+		if ((selected.PriceType == Enums.CoinType.Gold && CoinMngr.Coin >= selected.Price) ||
 		    (selected.PriceType == Enums.CoinType.Diamond && DiamondMngr.Diamond >= selected.Price)){
 			
-			if (selected.PriceType == Enums.CoinType.Coin){
+			if (selected.PriceType == Enums.CoinType.Gold){
 				CoinMngr.Coin -= selected.Price;	
 			}else{
 				DiamondMngr.Diamond -= selected.Price;	

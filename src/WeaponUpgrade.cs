@@ -4,7 +4,7 @@ using UnityEngine;
 /// One level of one upgrade type, with its bonus and its price.
 /// </summary>
 [System.Serializable]
-public class WeaponUpgrade : BaseWaponUpgrade
+public partial class WeaponUpgrade : BaseWaponUpgrade
 {
     public Enums.Upgrade Type;
     public int Level;

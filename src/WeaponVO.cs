@@ -1,49 +1,10 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Weapon has no [Serializable] attribute and its dictionaries are not handled by JsonUtility, so
-/// upgrades and levels are filled in by hand after parsing.
-/// </summary>
-public class Weapon
+public partial class WeaponUpgrade
 {
     public string Name;
-    public int Price;
     public Enums.CoinType PriceType;
-    public int BaseDamage;
-    public int BaseClipSize;
-    public float BaseReloadTime;
-    public float BaseStability;
-    public int BaseRange;
-    public int BaseMaxZoom;
-    public Dictionary<Enums.Upgrade, Dictionary<int, WeaponUpgrade>> WeaponUpgrades;
-
-    public Dictionary<Enums.Upgrade, int> UpgradeLevels;
-    public bool Purchased;
-
-    /// <summary>
-    /// Damage returns only BaseDamage. Upgrade levels do not change it.
-    /// </summary>
-    public int Damage
-    {
-        get { return BaseDamage; }
-    }
-}
-
-[System.Serializable]
-public class WeaponUpgrade
-{
-    public string Name;
-    public Enums.Upgrade Type;
-    public int Level;
-    public int Price;
-    public Enums.CoinType PriceType;
-    public int Damage;
-    public int ClipSize;
-    public float ReloadTime;
-    public float Stability;
-    public int Range;
-    public int MaxZoom;
 
     public bool Purchased;
 }
