@@ -15,8 +15,6 @@ public static class Program
     public static void Main()
     {
         Start();
-        // One more frame, as Game.Begin does: the main menu's Starts run before the first command.
-        Host.Step();
         string line;
         while ((line = Console.ReadLine()) != null && Execute(line))
         {
@@ -28,6 +26,8 @@ public static class Program
         Host.Reset();
         Scenes.Register();
         SceneManager.LoadScene("Splash");
+        // Splash loads the main menu at the end of its first frame; the second runs the menu's Starts.
+        Host.Step();
         Host.Step();
     }
 

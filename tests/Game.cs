@@ -8,16 +8,16 @@ using UnityEngine;
 /// </summary>
 public static class Game
 {
-    public static string PrefsPath;
+    static readonly string PrefsPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId + ".json");
 
     public static void Begin(bool keepPrefs = false)
     {
+        Environment.SetEnvironmentVariable("PLAYERPREFS", PrefsPath);
         if (!keepPrefs)
         {
-            PrefsPath = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");
-            Environment.SetEnvironmentVariable("PLAYERPREFS", PrefsPath);
+            File.Delete(PrefsPath);
         }
-        Capture(() => { Program.Start(); Host.Step(); });
+        Capture(Program.Start);
     }
 
     public static string Run(params string[] lines)

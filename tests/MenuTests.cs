@@ -152,7 +152,7 @@ public class MenuTests
     public void SettingsVolumesAndBloodAreKept()
     {
         Game.Begin();
-        string output = Game.Run("click SettingsBtn", "set MusicVolume 0.3", "set SoundVolume 0.6", "set Blood 0");
+        string output = Game.Run("click SettingsBtn", "set Blood 0", "set MusicVolume 0.3", "set SoundVolume 0.6");
         Assert.Contains("android: showChap()", output);
         Assert.Equal(0.3f, Game.Find<AudioSource>("Theme").volume, 3);
         Assert.Equal(0.6f, Game.Find<AudioSource>("Shoot").volume, 3);

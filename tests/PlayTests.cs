@@ -186,6 +186,10 @@ public class PlayTests
         Assert.Equal(0, Game.Find<EnergyManager>("MainScripts").Energy);
         Game.Run("click WeaponsBtn", "wait 0.1");
         Assert.Equal("WeaponScreen", Host.ActiveScene);
+
+        // A language change reparses the levels over the save just written: the win stays.
+        Game.Run("click SettingsBtn", "set Language 1");
+        Assert.True(Game.Find<LevelsManager>("MainScripts").Cities[0].MissionGroups[0].Missions[0].Completed);
     }
 
     [Fact]
