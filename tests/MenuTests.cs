@@ -53,6 +53,9 @@ public class MenuTests
         Assert.Contains("slider Energy: 5 [0..5]", shown);
         Assert.Contains("text WeaponsLabel: \"Play\"", shown);
         Assert.DoesNotContain("button BackBtn", shown);
+        Assert.Equal("Dragunov SVD", Weapons().SelectedWeapon.Name);
+        Assert.Equal("First Blood", Game.Find<LevelsManager>("MainScripts").ActiveMission.Name);
+        Assert.Equal("English", LanguageManager.Instance.ActiveLanguage.Name);
 
         Game.Run("click StoreBtn", "set DiamondIF 2", "click ExchangeBtn");
         Game.Begin(keepPrefs: true);

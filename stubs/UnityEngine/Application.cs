@@ -11,7 +11,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static int targetFrameRate = -1;
+        public static int targetFrameRate;
 
         public static RuntimePlatform platform
         {
@@ -44,20 +44,10 @@ namespace UnityEngine
     // The phone's Java side: every call is printed as `android: NAME(args)`.
     public class AndroidJavaObject : IDisposable
     {
-        readonly string className;
-
-        public AndroidJavaObject(string className, params object[] args)
-        {
-            this.className = className;
-        }
-
+        // Only ever asked for the activity.
         public T GetStatic<T>(string fieldName)
         {
-            if (fieldName == "currentActivity" && typeof(T) == typeof(AndroidJavaObject))
-            {
-                return (T)(object)new AndroidJavaObject("activity");
-            }
-            return default(T);
+            return (T)(object)new AndroidJavaObject();
         }
 
         public void Call(string methodName, params object[] args)
@@ -95,7 +85,7 @@ namespace UnityEngine
 
     public class AndroidJavaClass : AndroidJavaObject
     {
-        public AndroidJavaClass(string className) : base(className)
+        public AndroidJavaClass(string className)
         {
         }
     }

@@ -13,26 +13,14 @@ namespace UnityEngine
             get { return gameObject.transform; }
         }
 
-        public string tag
-        {
-            get { return gameObject.tag; }
-            set { gameObject.tag = value; }
-        }
-
         public override string name
         {
             get { return gameObject != null ? gameObject.name : base.name; }
-            set { gameObject.name = value; }
         }
 
         public T GetComponent<T>()
         {
             return gameObject.GetComponent<T>();
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return gameObject.GetComponents<T>();
         }
 
         public T GetComponentInChildren<T>()
@@ -44,11 +32,6 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         public bool enabled = true;
-
-        public bool isActiveAndEnabled
-        {
-            get { return enabled && gameObject != null && gameObject.activeInHierarchy; }
-        }
     }
 
     public class MonoBehaviour : Behaviour
@@ -58,7 +41,7 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time)
         {
-            Host.invokes.Add(new Host.Invocation { owner = this, method = methodName, at = Host.time + time, repeat = -1 });
+            Host.invokes.Add(new Host.Invocation { owner = this, method = methodName, at = Host.time + time });
         }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate)
@@ -100,11 +83,7 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal IEnumerator body;
@@ -114,7 +93,7 @@ namespace UnityEngine
         internal bool dead;
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
 
@@ -124,21 +103,19 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction
+    public sealed class WaitForEndOfFrame
     {
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute
     {
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
     public sealed class HideInInspector : Attribute
     {
     }
 
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
         public Type m_Type0;
@@ -149,7 +126,6 @@ namespace UnityEngine
         }
     }
 
-    [AttributeUsage(AttributeTargets.Class)]
     public sealed class AddComponentMenu : Attribute
     {
         public AddComponentMenu(string menuName)

@@ -13,10 +13,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -83,7 +79,7 @@ namespace UnityEngine
             }
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                if (GetComponent(r.m_Type0) == null)
+                if (!comps.Exists(r.m_Type0.IsInstanceOfType))
                 {
                     AddComponent(r.m_Type0);
                 }
@@ -142,11 +138,6 @@ namespace UnityEngine
                 }
             }
             return default(T);
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return comps.Find(c => type.IsInstanceOfType(c));
         }
 
         public T[] GetComponents<T>()

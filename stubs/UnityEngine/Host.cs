@@ -84,14 +84,12 @@ namespace UnityEngine
         public static void Tap(float x, float y)
         {
             Input.nextTap = true;
-            Input.nextTouches = new[] { new Touch { fingerId = 0, phase = TouchPhase.Began, position = new Vector2(x, y) } };
+            Input.nextTouches = new[] { new Touch { phase = TouchPhase.Began, position = new Vector2(x, y) } };
         }
 
         public static void Drag(float dx, float dy)
         {
-            var centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
-            var delta = new Vector2(dx, dy);
-            Input.nextTouches = new[] { new Touch { fingerId = 0, phase = TouchPhase.Moved, position = centre + delta, deltaPosition = delta } };
+            Input.nextTouches = new[] { new Touch { phase = TouchPhase.Moved, position = new Vector2(Screen.width / 2f + dx, Screen.height / 2f + dy), deltaPosition = new Vector2(dx, dy) } };
         }
 
         public static void Back()
@@ -136,7 +134,6 @@ namespace UnityEngine
             atEndOfFrame = false;
             QuitRequested = false;
             ActiveScene = "";
-            Application.targetFrameRate = -1;
             Time.Reset();
             Input.Reset();
             LayerMask.Reset();
@@ -209,10 +206,10 @@ namespace UnityEngine
             }
             else
             {
-                Vector2 size = g.rectTransform != null ? g.rectTransform.sizeDelta : Vector2.zero;
+                Vector2 size = g.rectTransform != null ? g.rectTransform.sizeDelta : default(Vector2);
                 Quad(vh, g.color, -size.x / 2, -size.y / 2, size.x / 2, size.y / 2, new[] { 0, 1, 2, 2, 3, 0 });
             }
-            foreach (BaseMeshEffect effect in g.GetComponents<BaseMeshEffect>())
+            foreach (BaseMeshEffect effect in g.gameObject.GetComponents<BaseMeshEffect>())
             {
                 if (effect.enabled)
                 {

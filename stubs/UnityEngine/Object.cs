@@ -63,11 +63,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null)
-            {
-                go.transform.root.gameObject.dontDestroy = true;
-            }
+            ((GameObject)target).transform.root.gameObject.dontDestroy = true;
         }
 
         public static T FindObjectOfType<T>() where T : Object
@@ -77,10 +73,6 @@ namespace UnityEngine
                 if (go.destroyed || !go.activeInHierarchy)
                 {
                     continue;
-                }
-                if (go is T g)
-                {
-                    return g;
                 }
                 foreach (Component c in go.comps)
                 {
@@ -95,20 +87,20 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)Clone(original, null);
+            return (T)(Object)Clone(original, null);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            return (T)Clone(original, Tuple.Create(position, rotation));
+            return (T)(Object)Clone(original, Tuple.Create(position, rotation));
         }
 
-        static Object Clone(Object original, Tuple<Vector3, Quaternion> pose)
+        static GameObject Clone(Object original, Tuple<Vector3, Quaternion> pose)
         {
-            GameObject source = original as GameObject ?? (original as Component)?.gameObject;
+            GameObject source = original as GameObject;
             if (source == null)
             {
-                throw new ArgumentException("Instantiate takes a live GameObject or Component.");
+                throw new ArgumentException("Instantiate takes a live GameObject.");
             }
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject root = CloneTree(source, null, map);
@@ -123,7 +115,7 @@ namespace UnityEngine
                 }
             }
             Host.Activate(root);
-            return (Object)map[original];
+            return root;
         }
 
         static GameObject CloneTree(GameObject src, Transform parent, Dictionary<object, object> map)

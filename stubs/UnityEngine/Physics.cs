@@ -4,16 +4,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Collider : Component
+    public abstract class Collider : Component
     {
         public bool enabled = true;
 
         // The box in local space, or false when there is none.
-        internal virtual bool Box(out Vector3 center, out Vector3 size)
-        {
-            center = size = Vector3.zero;
-            return false;
-        }
+        internal abstract bool Box(out Vector3 center, out Vector3 size);
     }
 
     public class BoxCollider : Collider
@@ -84,7 +80,7 @@ namespace UnityEngine
         }
 
         // Every enabled collider on an active object in the mask that the ray enters within maxDistance.
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = -1)
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask)
         {
             var hits = new List<RaycastHit>();
             foreach (GameObject go in Host.objects)
@@ -147,7 +143,7 @@ namespace UnityEngine
             Vector3 s = t.lossyScale;
             var n = new Vector3(axis == 0 ? sign / s.x : 0, axis == 1 ? sign / s.y : 0, axis == 2 ? sign / s.z : 0);
             hit.distance = (float)near;
-            hit.point = ray.GetPoint(hit.distance);
+            hit.point = ray.origin + ray.direction * hit.distance;
             hit.normal = (t.rotation * n).normalized;
             return true;
         }

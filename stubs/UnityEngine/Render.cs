@@ -7,9 +7,7 @@ namespace UnityEngine
     public enum AnimatorControllerParameterType
     {
         Float = 1,
-        Int = 3,
-        Bool = 4,
-        Trigger = 9
+        Bool = 4
     }
 
     public class AnimatorControllerParameter
@@ -59,7 +57,7 @@ namespace UnityEngine
         public void SetFloat(string name, float value, float dampTime, float deltaTime)
         {
             float current = GetFloat(name);
-            SetFloat(name, dampTime <= 0 ? value : current + (value - current) * Mathf.Min(1f, deltaTime / dampTime));
+            SetFloat(name, dampTime <= 0 ? value : current + (value - current) * Math.Min(1f, deltaTime / dampTime));
         }
 
         public float GetFloat(string name)
@@ -71,8 +69,7 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public float volume = 1f;
-
-        public bool isPlaying { get; private set; }
+        public bool isPlaying;
 
         public void Play()
         {
@@ -121,7 +118,7 @@ namespace UnityEngine
     {
         public Rect pixelRect
         {
-            get { return new Rect(0, 0, Screen.width, Screen.height); }
+            get { return new Rect { width = Screen.width }; }
         }
 
         public float scaleFactor

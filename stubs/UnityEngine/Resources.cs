@@ -13,19 +13,12 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object
         {
-            if (typeof(T) == typeof(TextAsset))
+            string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json");
+            if (!File.Exists(file))
             {
-                foreach (string ext in new[] { ".json", ".txt" })
-                {
-                    string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ext);
-                    if (File.Exists(file))
-                    {
-                        return (T)(Object)new TextAsset(File.ReadAllText(file));
-                    }
-                }
-                return null;
+                file = Path.ChangeExtension(file, ".txt");
             }
-            return Load(path) as T;
+            return File.Exists(file) ? (T)(Object)new TextAsset(File.ReadAllText(file)) : null;
         }
     }
 }

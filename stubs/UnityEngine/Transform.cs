@@ -27,11 +27,6 @@ namespace UnityEngine
             set { localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-        }
-
         internal Vector3 lossyScale
         {
             get { return parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); }
@@ -45,7 +40,7 @@ namespace UnityEngine
         public Transform parent
         {
             get { return parentT; }
-            set { SetParent(value, true); }
+            set { SetParent(value); }
         }
 
         public Transform root
@@ -53,22 +48,7 @@ namespace UnityEngine
             get { return parentT == null ? this : parentT.root; }
         }
 
-        public int childCount
-        {
-            get { return children.Count; }
-        }
-
-        public Transform GetChild(int index)
-        {
-            return children[index];
-        }
-
         public void SetParent(Transform p)
-        {
-            SetParent(p, true);
-        }
-
-        public void SetParent(Transform p, bool worldPositionStays)
         {
             Vector3 pos = position;
             Quaternion rot = rotation;
@@ -82,13 +62,10 @@ namespace UnityEngine
             {
                 p.children.Add(this);
             }
-            if (worldPositionStays)
-            {
-                position = pos;
-                rotation = rot;
-                Vector3 ps = p != null ? p.lossyScale : Vector3.one;
-                localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
-            }
+            position = pos;
+            rotation = rot;
+            Vector3 ps = p != null ? p.lossyScale : Vector3.one;
+            localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
             if (gameObject.activeInHierarchy)
             {
                 Host.Activate(gameObject);
@@ -104,19 +81,10 @@ namespace UnityEngine
             return b == 0 ? 0 : a / b;
         }
 
-        // A child by name, or a path of names separated by '/'.
+        // A child by name.
         public Transform Find(string n)
         {
-            Transform t = this;
-            foreach (string part in n.Split('/'))
-            {
-                t = t.children.Find(c => c.name == part);
-                if (t == null)
-                {
-                    return null;
-                }
-            }
-            return t;
+            return children.Find(c => c.name == n);
         }
 
         public Vector3 TransformPoint(Vector3 p)

@@ -14,16 +14,12 @@ namespace UnityEngine.UI
         }
     }
 
-    public class MaskableGraphic : Graphic
-    {
-    }
-
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         public string text = "";
     }
 
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         public Sprite sprite;
     }
@@ -106,10 +102,6 @@ namespace UnityEngine.UI
         {
             public string text;
 
-            public OptionData()
-            {
-            }
-
             public OptionData(string text)
             {
                 this.text = text;
@@ -134,7 +126,7 @@ namespace UnityEngine.UI
                 {
                     return;
                 }
-                current = Mathf.Clamp(value, 0, options.Count - 1);
+                current = System.Math.Clamp(value, 0, options.Count - 1);
                 onValueChanged.Invoke(current);
             }
         }
@@ -193,7 +185,7 @@ namespace UnityEngine.UI
 
         public bool IsActive()
         {
-            return isActiveAndEnabled;
+            return enabled && gameObject != null && gameObject.activeInHierarchy;
         }
     }
 
