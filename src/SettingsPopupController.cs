@@ -24,6 +24,7 @@ public class SettingsPopupController : MonoBehaviour
     {
         MusicSlider.value = SoundManager.Instance.MusicVolume;
         SoundSlider.value = SoundManager.Instance.OtherVolume;
+        BloodSlider.value = SettingsManager.IS_BLOOD_ACTIVE ? 1 : 0;
     }
 
     public void MusicVolumeChanged()

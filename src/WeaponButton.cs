@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// One entry of the weapon list; buys its weapon through the list controller.
+/// One entry of the weapon list; buys its weapon through the list controller, unless it is owned.
 /// </summary>
 public class WeaponButton : MonoBehaviour
 {
@@ -11,6 +11,9 @@ public class WeaponButton : MonoBehaviour
     public void BuyButtonClicked()
     {
         WeaponListCtrl.WeaponSelected(WeaponName);
-        WeaponListCtrl.BuySelectedWeapon();
+        if (!WeaponsManager.Instance.GetWeaponWithName(WeaponName).Purchased)
+        {
+            WeaponListCtrl.BuySelectedWeapon();
+        }
     }
 }

@@ -165,6 +165,7 @@ public class MenuTests
         string shown = Game.Run("click SettingsBtn", "show");
         Assert.Contains("slider MusicVolume: 0.3 [0..1]", shown);
         Assert.Contains("slider SoundVolume: 0.6 [0..1]", shown);
+        Assert.Contains("slider Blood: 0 [0..1]", shown);
         Assert.Equal(0.6f, Game.Find<AudioSource>("City").volume, 3);
         Assert.False(SettingsManager.IS_BLOOD_ACTIVE);
     }
@@ -227,6 +228,8 @@ public class MenuTests
         Assert.Contains("text Coins: \"500\"", shown);
         Assert.DoesNotContain("WeaponBuyBtn", shown);
         Assert.Equal("M24", Weapons().SelectedWeapon.Name);
+        Assert.DoesNotContain("FreeCoinsText", Game.Run("click M24BuyBtn", "show"));
+        Assert.Equal(500, Coins());
 
         Assert.Contains("button SelectBtn", Game.Run("click DragunovSVDBtn", "show"));
         Game.Run("click SelectBtn");
