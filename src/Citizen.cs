@@ -100,10 +100,10 @@ public class Citizen : MonoBehaviour
     public void Hit(bool isBack,bool isHeadshot)
     {        
         // Damage is the weapon's BaseDamage plus its upgrades, so a hit of 100 or more kills a fresh
-        // citizen in one shot. Health keeps falling on later hits, so Death can run more than once.
+        // citizen in one shot. Health keeps falling on later hits, but Death runs only once.
         Health -= WeaponsManager.Instance.SelectedWeapon.Damage;
 
-        if (Health <= 0)
+        if (Health <= 0 && !IsDead)
         {
             Death(isBack, isHeadshot);
         }

@@ -77,7 +77,7 @@ public class EnergyManager : MonoBehaviour
 
         double lastTime = countTime - addCount * EnergyAddInterval;
 
-        if (addCount > 0)
+        if (addCount > 0 && Energy < MaxEnergy)
         {
             Debug.Log("last " + lastTime);
 

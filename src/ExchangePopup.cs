@@ -35,7 +35,12 @@ public class ExchangePopup : MonoBehaviour
 
     public void DiamondChanged()
     {
-        // One diamond buys 20 coins; input at or above the balance is reset to the full balance.
+        // One diamond buys 20 coins; input below 0 is reset to 0, and input at or above the balance
+        // is reset to the full balance.
+        if (int.Parse(DiamondIF.text == "" ? "0" : DiamondIF.text) < 0)
+        {
+            DiamondIF.text = "0";
+        }
         if (int.Parse(DiamondIF.text == "" ? "0" : DiamondIF.text) < DiamondMngr.Diamond)
         {
             CoinText.text = (int.Parse(DiamondIF.text == "" ? "0" : DiamondIF.text) * 20).ToString();

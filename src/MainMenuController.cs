@@ -34,9 +34,12 @@ public class MainMenuController : MonoBehaviour
 
     public void WeaponScreenBtnClicked()
     {
-        // Android-only call into the current activity; it is made again when the coroutine starts.
-        AndroidJavaObject jo = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
-        jo.Call("showChap");
+        // Android-only call into the current activity.
+        using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaObject jo = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
+        {
+            jo.Call("showChap");
+        }
         SDKManager.GetInstance().AdShowRequest_Unity(2,2,"");
         BottomMenuAC.SetBool("IsOpen", false);
         // The half-second wait lets the bottom menu close before the scene changes.
@@ -45,9 +48,6 @@ public class MainMenuController : MonoBehaviour
 
     IEnumerator GoToWeaponScreen(float time)
     {
-        AndroidJavaObject jo = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
-        jo.Call("showChap");
-
         yield return new WaitForSeconds(time);
 
         SceneManager.LoadScene("WeaponScreen");

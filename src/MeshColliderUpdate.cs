@@ -1,13 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// Bakes the current skinned pose into a new mesh for the collider, so hits match the animated
+/// Bakes the current skinned pose into the collider's mesh, so hits match the animated
 /// body.
 /// </summary>
 public class MeshColliderUpdate : MonoBehaviour
 {
     private SkinnedMeshRenderer meshRenderer;
     private MeshCollider collider;
+    private Mesh mesh;
 
     private void FixedUpdate()
     {
@@ -21,7 +22,10 @@ public class MeshColliderUpdate : MonoBehaviour
 
     public void UpdateCollider()
     {
-        Mesh mesh = new Mesh();
+        if (mesh == null)
+        {
+            mesh = new Mesh();
+        }
         meshRenderer.BakeMesh(mesh);
         // Setting the mesh to null first makes the collider rebuild even if the same mesh is
         // assigned.

@@ -67,7 +67,7 @@ public class PlayerLook : MonoBehaviour
                     PlayerYTargetAngle += touchDeltaPosition.x * 4 * Time.unscaledDeltaTime / (ZoomSlider.value);
                     PlayerXTargetAngle -= touchDeltaPosition.y * 4 * Time.unscaledDeltaTime / (ZoomSlider.value);
                 }
-                if (ZoomTouchId == touch.fingerId && touch.phase == TouchPhase.Ended)
+                if (ZoomTouchId == touch.fingerId && (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled))
                 {
                     ZoomTouchId = int.MinValue;
                 }

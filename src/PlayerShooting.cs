@@ -192,10 +192,10 @@ public class PlayerShooting : MonoBehaviour
 
             if (!PlayScreenCtrl.IsThereAnyTargetAlive())
             {
-                // When no target is left alive the bullet effect is fired, using the last shootHit
+                // When no target is left alive the bullet effect is fired at the nearest body's hit
                 // point.
                 GameObject.FindGameObjectWithTag("BulletScript").GetComponent<CreateBullet>().FireBullet(gameObject.transform.position,
-                shootHit.point, gameObject.transform.rotation);
+                shootRay.origin + shootRay.direction * hitList[0].Distance, gameObject.transform.rotation);
                 // Delays the round decrement by 0.1 s on the final kill shot.
                 j = 0.1f;
             }

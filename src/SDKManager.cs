@@ -45,6 +45,7 @@ public class SDKManager : MonoBehaviour
     }
     void Awake()
     {
+        instance = this;
         // The Android side sends messages to a GameObject by its name. This name must match what
         // the native code targets, or onAdClick and onShowMsg never receive anything.
         this.gameObject.name = "SDKManager";
@@ -208,6 +209,10 @@ public class SDKManager : MonoBehaviour
     }
     public bool isRewardHide(int param)
     {
+        if (Hide)
+        {
+            return false;
+        }
         using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
             AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
@@ -412,16 +417,15 @@ public class SDKManager : MonoBehaviour
                 }
                 else if (Type == 3)
                 {
-                    // A CoinManager must exist in the scene, or coin is null and the next line
-                    // throws. The 1000 coins are added before the reward ad is shown, so the grant
-                    // does not wait for the viewing to finish.
-                    CoinManager coin = FindObjectOfType<CoinManager>();
-                    coin.Coin = coin.Coin + 1000;
-                    AndroidJavaObject jo = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-                    AndroidJavaObject AD = jo.GetStatic<AndroidJavaObject>("currentActivity");
-                    // Two native methods run for the reward: showReward, then UShowReward with the
-                    // reward param.
-                    AD.Call("showReward");
+                    // The 1000 coins are not added here: onAdClick adds them when the phone reports
+                    // the reward, after the viewing.
+                    using (AndroidJavaClass jo = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                    {
+                        AndroidJavaObject AD = jo.GetStatic<AndroidJavaObject>("currentActivity");
+                        // Two native methods run for the reward: showReward, then UShowReward with
+                        // the reward param.
+                        AD.Call("showReward");
+                    }
                     currentActivity.Call("UShowReward", ID);
                 }
                 else
@@ -502,8 +506,8 @@ public class SDKManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The 瞬玩 and 易用汇 channels, and the NORMAL SDK type, quit Unity directly. Everything else quits
-    /// through the native UQuitGame.
+    /// The 瞬玩 and 易用汇 channels, the NORMAL SDK type, and any run with Hide set, quit Unity
+    /// directly. Everything else quits through the native UQuitGame.
     /// </summary>
     public void Quit_UnityByType()
     {
@@ -512,7 +516,7 @@ public class SDKManager : MonoBehaviour
             Application.Quit();
             return;
         }
-        if (m_SDKType == SDKType.NORMAL)
+        if (m_SDKType == SDKType.NORMAL || Hide)
         {
             Application.Quit();
             return;
@@ -560,7 +564,8 @@ public class SDKManager : MonoBehaviour
             case "4":
                 {
 
-                    // The same precondition applies here: a CoinManager must be in the scene.
+                    // A CoinManager must exist in the scene, or coin is null and the next line
+                    // throws.
                     CoinManager coin = FindObjectOfType<CoinManager>();
                     coin.Coin = coin.Coin + 1000;
                 }
@@ -596,8 +601,7 @@ public class SDKManager : MonoBehaviour
             case "4":
                 {
 
-                    // The toast says 1000 coins were earned, the amount added in onAdClick and
-                    // AdShowRequest_Unity.
+                    // The toast says 1000 coins were earned, the amount added in onAdClick.
                     showToast("看完视频，获得1000金币");
                 }
                 break;

@@ -18,10 +18,11 @@ public class SettingsManager : MonoBehaviour
     /// </summary>
     public static void SetBloodStatus(bool isActive)
     {       
-        AndroidJavaClass unityPlayerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject currentActivity = unityPlayerClass.GetStatic<AndroidJavaObject>("currentActivity");
-
-        currentActivity.Call("showChap");
+        using (AndroidJavaClass unityPlayerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaObject currentActivity = unityPlayerClass.GetStatic<AndroidJavaObject>("currentActivity"))
+        {
+            currentActivity.Call("showChap");
+        }
 
         PlayerPrefs.SetInt("bloodactive", (isActive ? 1 : 0));
         IS_BLOOD_ACTIVE = isActive;

@@ -91,6 +91,8 @@ public class TargetScript : MonoBehaviour
     public void Escape()
     {
         InAction = false;
+        // A pending end of a Wait would otherwise end the run before the exit.
+        CancelInvoke("FinishWaitAction");
         // Jumps to the last route marker and turns it into a Run, so the target flees to the exit.
         NextActionIndex = Route.Length - 1;
         var pos = Route[NextActionIndex];

@@ -13,10 +13,9 @@ public class WeaponStability : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Sway shrinks as Stability grows; integer division means Stability below 20 divides by
-        // zero.
-        StabilityPos.x = Mathf.Sin(Time.time * 2) / (stabilityFactor / 20);
-        StabilityPos.y = Mathf.Sin(Time.time * 1.3f) * 0.5f / (stabilityFactor / 20);
+        // Sway shrinks as Stability grows.
+        StabilityPos.x = Mathf.Sin(Time.time * 2) / (stabilityFactor / 20f);
+        StabilityPos.y = Mathf.Sin(Time.time * 1.3f) * 0.5f / (stabilityFactor / 20f);
 
         transform.localRotation = Quaternion.Euler(StabilityPos);
     }

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using Gamestrap;
 using Xunit;
 
 /// <summary>
@@ -36,28 +37,27 @@ public class KitTests
         // The settings interstitial (type 2) only logs its id: no call reaches the phone.
         Assert.DoesNotContain("android:", Game.Run("click SettingsBtn", "click SettingsCloseBtn"));
 
-        // Rewarded video from the menu and from the top bar: coins first, then the phone's two calls.
+        // Rewarded video from the menu and from the top bar: the phone's two calls, and no coins yet.
         foreach (string button in new[] { "WatchVideoBtn", "FreeCoinsBtn" })
         {
-            int before = coins.Coin;
             string video = Game.Run("click " + button);
             Assert.Equal(new[] { "android: showReward()", "android: UShowReward(4)" }, video.Trim().Split('\n').Select(l => l.Trim()));
-            Assert.Equal(before + 1000, coins.Coin);
+            Assert.Equal(1000, coins.Coin);
         }
 
-        // The phone's callbacks: a click on the reward ad (slot 4) pays 1000, other slots nothing.
+        // The phone's callbacks: the reward (slot 4) pays 1000, other slots nothing.
         Game.Run("send SDKManager onAdClick 4");
-        Assert.Equal(4000, coins.Coin);
+        Assert.Equal(2000, coins.Coin);
         Assert.Equal("", Game.Run("send SDKManager onAdClick 3").Trim());
-        Assert.Equal(4000, coins.Coin);
-        Assert.Contains("text Coins: \"4000\"", Game.Run("show"));
+        Assert.Equal(2000, coins.Coin);
+        Assert.Contains("text Coins: \"2000\"", Game.Run("show"));
 
         // Only "4_1" shows the reward toast.
         Assert.Equal("android: showToast(看完视频，获得1000金币)", Game.Run("send SDKManager onShowMsg 4_1").Trim());
         Assert.Equal("", Game.Run("send SDKManager onShowMsg 4_0", "send SDKManager onShowMsg 4", "send SDKManager onShowMsg 4_1_x").Trim());
 
-        // The play button asks the phone for its chapter interstitial, again as the menu closes.
-        Assert.Equal(2, Count(Game.Run("click WeaponsBtn", "wait 1"), "android: showChap()"));
+        // The play button asks the phone once for its chapter interstitial.
+        Assert.Equal(1, Count(Game.Run("click WeaponsBtn", "wait 1"), "android: showChap()"));
         Assert.Equal("WeaponScreen", Host.ActiveScene);
     }
 
@@ -92,6 +92,13 @@ public class KitTests
         // The gradient: top colour (red) on vertices 1 to 3 of the quad, bottom colour (blue) on 0, 4, 5.
         string red = "1.00,0.00,0.00", blue = "0.00,0.00,1.00";
         Assert.Equal(new[] { blue, red, red, red, blue, blue }, Vertices(shown, "GradientImage"));
+        // On a text it runs from the top of the line (red) down to its bottom (blue): "Hi" is two quads.
+        GradientEffect textGradient = new GameObject("GradientText", typeof(Text), typeof(GradientEffect)).GetComponent<GradientEffect>();
+        textGradient.GetComponent<Text>().text = "Hi";
+        textGradient.top = Color.red;
+        textGradient.bottom = Color.blue;
+        string[] character = { red, red, blue, red, blue, blue };
+        Assert.Equal(character.Concat(character), Vertices(Game.Run("show"), "GradientText"));
 
         // The shadow: "Hi" is 12 vertices, drawn twice, first in the shadow's black.
         string[] text = Vertices(shown, "ShadowText");

@@ -96,8 +96,10 @@ public class MenuTests
         string output = Game.Run("click FreeCoinsBtn", "click EnergyTestBtn", "show");
         Assert.Contains("android: showReward()", output);
         Assert.Contains("android: UShowReward(4)", output);
-        Assert.Contains("text Coins: \"2000\"", output);
+        // The coins come when the phone reports the reward, after the video.
+        Assert.Contains("text Coins: \"1000\"", output);
         Assert.Contains("slider Energy: 4 [0..5]", output);
+        Assert.Contains("text Coins: \"2000\"", Game.Run("send SDKManager onAdClick 4", "show"));
         Assert.Contains("button BuyEnergyBtn", Game.Run("click EnergyPlusBtn", "show"));
     }
 
@@ -127,6 +129,7 @@ public class MenuTests
         Assert.Equal(4, Energy());
 
         Assert.Contains("android: showReward()", Game.Run("click StoreCloseBtn", "click EnergyPlusBtn", "click EnergyVideoBtn"));
+        Game.Run("send SDKManager onAdClick 4");
         Assert.Equal(2000, Coins());
 
         RestartWith(() => PlayerPrefs.SetInt("UserDiamond", 20));
@@ -252,7 +255,7 @@ public class MenuTests
 
         Assert.Contains("text FreeCoinsText", Game.Run("click UpgradeBuyBtn", "show"));
         Assert.DoesNotContain("FreeCoinsText", Game.Run("click CoinCancelBtn", "show"));
-        Assert.Contains("android: showReward()", Game.Run("click UpgradeBuyBtn", "click CoinVideoBtn"));
+        Assert.Contains("android: showReward()", Game.Run("click UpgradeBuyBtn", "click CoinVideoBtn", "send SDKManager onAdClick 4"));
         shown = Game.Run("click UpgradeBuyBtn", "show");
         Assert.Contains("text Coins: \"800\"", shown);
         Assert.Contains("button MuzzleBtn (disabled)", shown);
@@ -313,6 +316,10 @@ public class MenuTests
         string shown = Game.Run("click StoreBtn", "set DiamondIF 50", "show");
         Assert.Contains("input DiamondIF: \"10\"", shown);
         Assert.Contains("text ExchangeCoins: \"200\"", shown);
+        // Input below zero is reset to 0: no exchange turns coins back into diamonds.
+        shown = Game.Run("set DiamondIF -5", "click ExchangeBtn", "show");
+        Assert.Contains("text Coins: \"1000\"", shown);
+        Assert.Contains("text Diamonds: \"10\"", shown);
     }
 
     [Fact]
@@ -338,6 +345,10 @@ public class MenuTests
         Game.Run("click StartBtn", "scene MainMenu", "pause");
         PlayerPrefs.SetString("PrevDatee", DateTime.Now.AddMinutes(-11).ToString());
         Assert.Contains("slider Energy: 5 [0..5]", Game.Run("resume", "show"));
+        // Full again, the refill clock stops: the next mission waits a whole ten minutes.
+        Game.Run(ToMissions);
+        Game.Run("click StartBtn", "scene MainMenu", "wait 1");
+        Assert.Matches("text EnergyTimer: \"9:5\\d\"", Show());
     }
 
     [Fact]

@@ -163,7 +163,12 @@ public class PlayTests
         Begin(energy: 2);
         Game.Run("click SettingsBtn", "set Blood 0", "click SettingsCloseBtn");
         Enter();
-        Game.Run("click PlayBtn", "set ZoomSlider 4", "axis Vertical 1", "axis Vertical 0", "wait 3", "click ShootBtn", "wait 1");
+        Game.Run("click PlayBtn", "set ZoomSlider 4", "axis Vertical 1", "axis Vertical 0", "wait 3");
+        // A citizen passes just behind the target: the shot clips his box but misses his body.
+        Transform walker = Tagged("Citizen").First().transform;
+        walker.position = new Vector3(0.28f, 0f, 31f);
+        walker.rotation = Quaternion.identity;
+        Game.Run("click ShootBtn", "wait 1");
         Assert.Equal(0f, Time.timeScale);
         Assert.True(Game.Find<Camera>("BulletCam").enabled);
         Assert.False(Game.Find<Camera>("ZoomCam").enabled || Game.Find<Camera>("MainCamera").enabled);
@@ -172,6 +177,8 @@ public class PlayTests
 
         string shown = Game.Run("wait 8", "show");
         Assert.Equal(1f, Time.timeScale);
+        // The bullet flew at the target's body: its camera stopped following a little short of it.
+        Assert.InRange(Game.Find<Camera>("BulletCam").transform.position.z, 27f, 28f);
         Assert.Equal(1525, Coins());
         Assert.Contains("text HeadShotReward: \"25\"", shown);
         Assert.Contains("text TotalReward: \"525\"", shown);
@@ -225,11 +232,52 @@ public class PlayTests
         Game.Run("click PlayBtn", "wait 0.5", "click ShootBtn");
         Assert.False(target.IsDead);
         Assert.Equal(50, target.Health);
+        Mesh baked = target.GetComponentInChildren<MeshCollider>().sharedMesh;
         Game.Run("wait 0.3", "click ShootBtn");
         Assert.True(target.IsDead);
+        // Each shot rebakes the posed body into the same mesh, not a new one.
+        Assert.NotNull(baked);
+        Assert.Same(baked, target.GetComponentInChildren<MeshCollider>().sharedMesh);
         Assert.Equal(0f, Time.timeScale);
         // Without the target shown, the info button is up and the target camera off.
         Assert.True(Game.Find<Button>("InfoBtn").gameObject.activeSelf);
         Assert.False(Game.Find<Camera>("TargetCam").enabled);
+    }
+
+    [Fact]
+    public void TargetStartledLateInItsWaitRunsAllTheWayToTheExit()
+    {
+        Game.Begin();
+        Enter();
+        Citizen target = Tagged("Target").Single();
+        // A miss over his head 11 s into his 12 s wait: he runs for the exit, 21 m off (some 6 s).
+        Game.Run("click PlayBtn", "axis Vertical 1", "wait 0.5", "axis Vertical 0", "wait 10.5", "click ShootBtn", "wait 2");
+        Assert.True(target != null);
+        Assert.True(target.GetComponent<Animator>().GetBool("Escape"));
+        Assert.InRange(target.transform.position.z, 33f, 40f);
+        Assert.DoesNotContain("FailReason", Game.Run("wait 4.5", "show"));
+        Assert.True(target == null);
+        Assert.Contains("text FailReason: \"The target escaped\"", Game.Run("wait 3", "show"));
+    }
+
+    [Fact]
+    public void WeaponSwaysLessTheSteadierItIs()
+    {
+        Game.Begin();
+        PlayerPrefs.SetString("UserUpgrades", "{\"Weapons\":[{\"Name\":\"M24\",\"Purchased\":true}]}");
+        PlayerPrefs.SetString("SelectedWeaponName", "M24");
+        Game.Begin(keepPrefs: true);
+        Enter();
+        Game.Run("click PlayBtn");
+        // Stability 30 is 1.5 times the base 20, so the side sway peaks at 1 / 1.5 degrees.
+        Transform model = Game.Find<WeaponStability>("M24").transform;
+        float peak = 0f;
+        for (int i = 0; i < 120; i++)
+        {
+            Game.Run("wait 0.02");
+            float x = model.localRotation.eulerAngles.x;
+            peak = System.Math.Max(peak, System.Math.Abs(x > 180f ? x - 360f : x));
+        }
+        Assert.InRange(peak, 0.6f, 0.67f);
     }
 }

@@ -63,7 +63,7 @@ namespace Gamestrap
                 {
                     UIVertex uiVertex = vertexList[i];
 
-                    uiVertex.color *= Color.Lerp(top, bottom, (uiVertex.position.y - bottomY) / uiElementHeight);
+                    uiVertex.color *= Color.Lerp(bottom, top, (uiVertex.position.y - bottomY) / uiElementHeight);
 
                     vertexList[i] = uiVertex;
                 }
