@@ -9,7 +9,7 @@ public class Citizen : MonoBehaviour
 {
     public int Health = 100;
     
-    private NavMeshAgent NavMesh;
+    private NavMeshAgent Agent;
     private Transform Dest;
     public SkinnedMeshRenderer SMR;
     private Animator AnimatorC;
@@ -29,7 +29,7 @@ public class Citizen : MonoBehaviour
     {
         PlayScrnCtrl = GameObject.FindGameObjectWithTag("PlayScreenController").GetComponent<PlayScreenController>();
         AnimatorC = gameObject.GetComponent<Animator>();
-        NavMesh = gameObject.GetComponent<NavMeshAgent>();
+        Agent = gameObject.GetComponent<NavMeshAgent>();
         GameObject[] spawns = GameObject.FindGameObjectsWithTag("Spawn");
 
         if (gameObject.tag == "Citizen")
@@ -49,7 +49,7 @@ public class Citizen : MonoBehaviour
 
     public void SetDestination(Vector3 dest, Enums.Action action)
     {
-        NavMesh.SetDestination(dest);
+        Agent.SetDestination(dest);
         if (action == Enums.Action.Walk)
         {
 
@@ -79,13 +79,13 @@ public class Citizen : MonoBehaviour
             float deathProgress = ((Time.time - DeathTime) * 1) / 1.15f;
             gameObject.transform.position = Vector3.Lerp(DeathStartPos, DeathEndPos, deathProgress);
         }
-        else if (!NavMesh.pathPending && gameObject.tag == "Citizen")
+        else if (!Agent.pathPending && gameObject.tag == "Citizen")
         {
-            if (NavMesh.remainingDistance <= NavMesh.stoppingDistance)
+            if (Agent.remainingDistance <= Agent.stoppingDistance)
             {
                 // The object is removed only once it has arrived and either has no path or has
                 // stopped moving.
-                if (!NavMesh.hasPath || NavMesh.velocity.sqrMagnitude == 0f)
+                if (!Agent.hasPath || Agent.velocity.sqrMagnitude == 0f)
                 {
                     Destroy(gameObject);
                 }
@@ -137,7 +137,7 @@ public class Citizen : MonoBehaviour
         Debug.Log(isBack);
 
         IsDead = true;
-        NavMesh.enabled = false;
+        Agent.enabled = false;
         // A hit from behind plays the "DeathF" animation, and a hit from the front plays "DeathB".
         if (isBack)
         {
@@ -158,13 +158,13 @@ public class Citizen : MonoBehaviour
 
     public void RunForestRun()
     {
-        NavMesh.speed = 3.6f;
+        Agent.speed = 3.6f;
         AnimatorC.SetBool("Escape", true);
         AnimatorC.SetBool("Walk", false);
     }
     public void WalkAnim()
     {
-        NavMesh.speed = 1.5f;
+        Agent.speed = 1.5f;
         AnimatorC.SetBool("Escape", false);
         AnimatorC.SetBool("Walk", true);
     }

@@ -15,7 +15,7 @@ public class CreateBullet : MonoBehaviour
     private Quaternion StartRot; //StartRot property shows where we start rotate bullet towards. 
     private Vector3 StartPos; // first position of the bullet
     private Vector3 TargetPos; //targeted position of the bullet. bullet will fly to this position.
-    public PlayScreenController PlayScreenCtrl; //play screen controller instance. It used to get when lazer screen is shown and when is it disable.
+    public PlayScreenController PlayScreenCtrl; //play screen controller instance. It used to get when bullet camera is shown and when is it disable.
 
     private int State; //Bullet creating method works in 3 states.
                        //from 1 to 2 the bullet moves forward to reach where the human is.
@@ -26,7 +26,7 @@ public class CreateBullet : MonoBehaviour
     private Vector3 BulletInitialPos;
     private Vector3 CamMaxPos;
 
-    private float Distance; //student player distance from target zone
+    private float Distance; //player distance from target zone
     private float StartToTargetTime; //Distance divided by 10 then it is used as the target time property.
 
 
@@ -65,7 +65,7 @@ public class CreateBullet : MonoBehaviour
         //set bullet and bullet flight camera's first position.
         Bullet.transform.position = BulletInitialPos;
 
-        //get distance between student and human
+        //get distance between player and human
         Distance = Vector3.Distance(StartPosition, TargetPosition);
 
         //distance divided by 10 gives 

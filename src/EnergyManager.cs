@@ -94,10 +94,10 @@ public class EnergyManager : MonoBehaviour
             
             CancelInvoke();
             
-            float c = Convert.ToSingle((EnergyAddInterval - lastTime) * 60.0f);
+            float delay = Convert.ToSingle((EnergyAddInterval - lastTime) * 60.0f);
 
-            RemainingTime = Convert.ToInt32(c);
-            Invoke("AddEnergyByTime", c);
+            RemainingTime = Convert.ToInt32(delay);
+            Invoke("AddEnergyByTime", delay);
         }
     }
     

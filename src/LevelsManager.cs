@@ -53,7 +53,7 @@ public class LevelsManager : MonoBehaviour
     public delegate void MissionGroupDelegate(MissionGroup missionGroup);
     public event MissionGroupDelegate MissionGroupChanged;
 
-    public delegate void MissionDelegate(Mission missionp);
+    public delegate void MissionDelegate(Mission mission);
     public event MissionDelegate MissionChanged;
     
     private string SavedLevelDataJson;
@@ -326,16 +326,16 @@ public class LevelsManager : MonoBehaviour
         // their defaults.
         if (SavedLevelDataJson != "")
         {
-            var Cities = JSONNode.Parse(SavedLevelDataJson)["Cities"].AsArray;
-            for (int i = 0; i < Cities.Count; i++)
+            var savedCities = JSONNode.Parse(SavedLevelDataJson)["Cities"].AsArray;
+            for (int i = 0; i < savedCities.Count; i++)
             {
-                var MissionGroups = Cities[i]["MissionGroups"].AsArray;
-                for (int j = 0; j < MissionGroups.Count; j++)
+                var savedGroups = savedCities[i]["MissionGroups"].AsArray;
+                for (int j = 0; j < savedGroups.Count; j++)
                 {
-                    var Missions = MissionGroups[j]["Missions"].AsArray;
-                    for (int k = 0; k < Missions.Count; k++)
+                    var savedMissions = savedGroups[j]["Missions"].AsArray;
+                    for (int k = 0; k < savedMissions.Count; k++)
                     {
-                        this.Cities[i].MissionGroups[j].Missions[k].Completed = Missions[k].AsBool;
+                        Cities[i].MissionGroups[j].Missions[k].Completed = savedMissions[k].AsBool;
                     }
                 }
             }

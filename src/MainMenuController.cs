@@ -36,9 +36,9 @@ public class MainMenuController : MonoBehaviour
     {
         // Android-only call into the current activity.
         using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
-        using (AndroidJavaObject jo = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
+        using (AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
         {
-            jo.Call("showChap");
+            currentActivity.Call("showChap");
         }
         SDKManager.GetInstance().AdShowRequest_Unity(2,2,"");
         BottomMenuAC.SetBool("IsOpen", false);

@@ -11,8 +11,8 @@ public class MapController : MonoBehaviour
     void Start ()
     {
         // Calls the Java method showChap on the running Android activity.
-        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        jc.GetStatic<AndroidJavaObject>("currentActivity").Call("showChap");
+        AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        unityPlayer.GetStatic<AndroidJavaObject>("currentActivity").Call("showChap");
         LevelsMngr = GameObject.FindGameObjectWithTag("MainScripts").GetComponent<LevelsManager>();
         MainCanvas = GameObject.FindGameObjectWithTag("MainCanvas").GetComponent<Canvas>();
         if (Soon != null)

@@ -131,7 +131,7 @@ public class PlayerShooting : MonoBehaviour
 
         SoundMngr.Shoot.Play();
 
-        float j = 0f;
+        float decreaseDelay = 0f;
 
         // ... reset the timer.
         timer = 0f;
@@ -197,13 +197,13 @@ public class PlayerShooting : MonoBehaviour
                 GameObject.FindGameObjectWithTag("BulletScript").GetComponent<CreateBullet>().FireBullet(gameObject.transform.position,
                 shootRay.origin + shootRay.direction * hitList[0].Distance, gameObject.transform.rotation);
                 // Delays the round decrement by 0.1 s on the final kill shot.
-                j = 0.1f;
+                decreaseDelay = 0.1f;
             }
         }
 
-        var ranNearCitizens = GameObject.FindGameObjectsWithTag("Citizen");
+        var citizens = GameObject.FindGameObjectsWithTag("Citizen");
         // Every shot, hit or not, makes all citizens run and every target switch to escaping.
-        foreach (var citz in ranNearCitizens)
+        foreach (var citz in citizens)
         {
             citz.GetComponent<Citizen>().RunForestRun();
         }
@@ -214,7 +214,7 @@ public class PlayerShooting : MonoBehaviour
             targ.GetComponent<TargetScript>().Escape();
         }
 
-        Invoke("DecreaseBullet", j);
+        Invoke("DecreaseBullet", decreaseDelay);
     }
 
     private void DecreaseBullet()

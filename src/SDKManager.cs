@@ -29,7 +29,7 @@ public class SDKManager : MonoBehaviour
     /// Start sets this once from GetChanel. Quit_UnityByType compares it against the channel names
     /// to choose how to quit.
     /// </summary>
-    public static string type;
+    public static string channel;
 
 
     [SerializeField] AD_Data Multiple_ADdata;
@@ -90,8 +90,8 @@ public class SDKManager : MonoBehaviour
         {
             AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 
-            type = GetChanel();
-            if (type == "oppo")
+            channel = GetChanel();
+            if (channel == "oppo")
             {
                 // The oppo path reads entries 0 to 2 of Multiple_ADdata.m_Data. The list needs at
                 // least three entries, or indexing throws here.
@@ -102,7 +102,7 @@ public class SDKManager : MonoBehaviour
                 // ID as that param to UShowReward.
                 UInitReward("YOUR_OPPO_REWARD_AD_ID", "961", 4, 2);
             }
-            else if (type == "vivo")
+            else if (channel == "vivo")
             {
                 UInitBanner("YOUR_VIVO_BANNER_AD_ID", "1968", 1, 2);
                 // Shows the banner 1.5 seconds after it is registered, through a coroutine, so
@@ -112,7 +112,7 @@ public class SDKManager : MonoBehaviour
                 UInitNativeInterstitialAd("YOUR_VIVO_NATIVE_AD_ID", "3422", 3, 2);
                 UInitReward("YOUR_VIVO_REWARD_AD_ID", "1967", 4, 2);
             }
-            else if (type == "瞬玩")
+            else if (channel == "瞬玩")
             {
                 // These channels pass 300 as the banner's last argument, where the other channels
                 // pass 2. The interstitials here use params 1 to 3 and the reward uses 4.
@@ -123,7 +123,7 @@ public class SDKManager : MonoBehaviour
                 UInitInterstitialAd("mix_3", "988", 3, 2);
                 UInitReward("mix_4", "989", 4, 2);
             }
-            else if (type == "易用汇")
+            else if (channel == "易用汇")
             {
                 UInitBanner("mix_0", "2402", 1, 300);
                 StartCoroutine(ShowBanner(1.5f));
@@ -328,10 +328,10 @@ public class SDKManager : MonoBehaviour
         }
         using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
-            AndroidJavaObject currentJumpClass = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-            if (currentJumpClass != null)
+            AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+            if (currentActivity != null)
             {
-                currentJumpClass.Call("UJump2Market");
+                currentActivity.Call("UJump2Market");
             }
         }
     }
@@ -511,7 +511,7 @@ public class SDKManager : MonoBehaviour
     /// </summary>
     public void Quit_UnityByType()
     {
-        if (type == "瞬玩" || type == "易用汇")
+        if (channel == "瞬玩" || channel == "易用汇")
         {
             Application.Quit();
             return;
@@ -587,10 +587,10 @@ public class SDKManager : MonoBehaviour
     {
         print("onShowMsg===" + obj);
         if (obj == null) return;
-        var parma = (obj as string).Split('_');
-        if (parma.Length != 2) return;
-        if (parma[1] != "1") return;
-        var parm = parma[0];
+        var parts = (obj as string).Split('_');
+        if (parts.Length != 2) return;
+        if (parts[1] != "1") return;
+        var parm = parts[0];
         switch (parm)
         {
             case "1":

@@ -15,7 +15,7 @@ public class TargetScript : MonoBehaviour
     private bool IsStarted;
 
     Citizen CitizenScript;
-    UnityEngine.AI.NavMeshAgent NaviMesh;
+    UnityEngine.AI.NavMeshAgent Agent;
     bool IsWalking;
     bool IsDead;
     bool TargetEscaped;
@@ -28,7 +28,7 @@ public class TargetScript : MonoBehaviour
     {
         TargetObj = targetObj;
         CitizenScript = TargetObj.GetComponent<Citizen>();
-        NaviMesh = TargetObj.GetComponent<UnityEngine.AI.NavMeshAgent>();
+        Agent = TargetObj.GetComponent<UnityEngine.AI.NavMeshAgent>();
         IsStarted = true;
         // Target health comes from the active mission.
         CitizenScript.Health = LevelsManager.Instance.ActiveMission.Health;
@@ -124,9 +124,9 @@ public class TargetScript : MonoBehaviour
         {
             // A walk ends when the path is resolved, within stopping distance, and the agent has
             // no path or has stopped.
-            if (IsWalking && !NaviMesh.pathPending && NaviMesh.enabled && NaviMesh.remainingDistance <= NaviMesh.stoppingDistance)
+            if (IsWalking && !Agent.pathPending && Agent.enabled && Agent.remainingDistance <= Agent.stoppingDistance)
             {
-                if (!NaviMesh.hasPath || NaviMesh.velocity.sqrMagnitude == 0f)
+                if (!Agent.hasPath || Agent.velocity.sqrMagnitude == 0f)
                 {
                     InAction = false;
                 }

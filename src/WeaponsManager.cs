@@ -91,17 +91,17 @@ public class WeaponsManager : MonoBehaviour
             var weaponUpgrades = _weapons[i]["Upgrades"].AsArray;
             for (int j = 0; j < weaponUpgrades.Count; j++)
             {
-                WeaponUpgrade _up = JsonUtility.FromJson<WeaponUpgrade>(weaponUpgrades[j].ToString());
+                WeaponUpgrade upgrade = JsonUtility.FromJson<WeaponUpgrade>(weaponUpgrades[j].ToString());
 
-                if (!_weapon.WeaponUpgrades.ContainsKey(_up.Type))
+                if (!_weapon.WeaponUpgrades.ContainsKey(upgrade.Type))
                 {
-                    Dictionary<int, WeaponUpgrade> type = new Dictionary<int, WeaponUpgrade>();
-                    _weapon.WeaponUpgrades.Add(_up.Type, type);
+                    Dictionary<int, WeaponUpgrade> levels = new Dictionary<int, WeaponUpgrade>();
+                    _weapon.WeaponUpgrades.Add(upgrade.Type, levels);
                 }
 
                 // Each upgrade's Type and Level pair must be unique within a weapon, or Add
                 // throws.
-                _weapon.WeaponUpgrades[_up.Type].Add(_up.Level, _up);
+                _weapon.WeaponUpgrades[upgrade.Type].Add(upgrade.Level, upgrade);
             }
             
             // Weapons with no saved entry keep UpgradeLevels null. CreateWeaponDataJson then fills
