@@ -89,8 +89,7 @@ public class GameController : MonoBehaviour
     {
         GameObject newCitizen = Instantiate(Resources.Load("Citizen/tall-l") as GameObject);
 
-        Vector3 targetPos = pos;
-        newCitizen.transform.position = new Vector3(targetPos.x, targetPos.y, targetPos.z);
+        newCitizen.transform.position = pos;
 
         // Crowd citizens only ever get materials from the pool, never a target's material.
         var randomPos = Random.Range(0, CitizenMaterials.Length);

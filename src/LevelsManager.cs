@@ -103,8 +103,8 @@ public class LevelsManager : MonoBehaviour
         if (Cities.Count > ActiveCity.Id + 1)
         {
             ActiveCity = Cities[ActiveCity.Id + 1];
-            ActiveMissionGroup = GetFirstIncompleteMissionGroup(ActiveCity); ;
-            ActiveMission = GetFirstIncompleteMission(ActiveMissionGroup); ;
+            ActiveMissionGroup = GetFirstIncompleteMissionGroup(ActiveCity);
+            ActiveMission = GetFirstIncompleteMission(ActiveMissionGroup);
         }
     }
     /// <summary>
@@ -137,8 +137,8 @@ public class LevelsManager : MonoBehaviour
         if (ActiveCity.Id > 0)
         {
             ActiveCity = Cities[ActiveCity.Id - 1];
-            ActiveMissionGroup = GetFirstIncompleteMissionGroup(ActiveCity); ;
-            ActiveMission = GetFirstIncompleteMission(ActiveMissionGroup); ;
+            ActiveMissionGroup = GetFirstIncompleteMissionGroup(ActiveCity);
+            ActiveMission = GetFirstIncompleteMission(ActiveMissionGroup);
         }
     }
 

@@ -104,7 +104,7 @@ public class MissionScreenController : MonoBehaviour {
 		
 		// The prefab path is the city name, so a city with no matching prefab under Resources/Maps
 		// fails here.
-		GameObject NewMap = Instantiate(Resources.Load("Maps/" + ActiveCity.Name) as GameObject) as GameObject;
+		GameObject NewMap = Instantiate(Resources.Load("Maps/" + ActiveCity.Name) as GameObject);
 		NewMap.transform.SetParent(MapLayer.transform);
 		// Each new map is placed 994 units right of the newest map, then Update slides it to the
 		// origin; with no maps it starts at the origin.

@@ -141,7 +141,7 @@ public class PlayerShooting : MonoBehaviour
         List<HitData> hitList = new List<HitData>();
         shootRay.origin = transform.position;
         shootRay.direction = transform.forward;
-        Debug.DrawRay(transform.position, transform.forward * 100000, Color.green, 20);
+        Debug.DrawRay(transform.position, transform.forward * range, Color.green, 20);
 
         // First pass hits simple colliders on the PossibleTarget layer to pick candidates cheaply.
         shootHits = Physics.RaycastAll(shootRay, range, possibleTargetMask);

@@ -419,13 +419,9 @@ public class SDKManager : MonoBehaviour
                 {
                     // The 1000 coins are not added here: onAdClick adds them when the phone reports
                     // the reward, after the viewing.
-                    using (AndroidJavaClass jo = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
-                    {
-                        AndroidJavaObject AD = jo.GetStatic<AndroidJavaObject>("currentActivity");
-                        // Two native methods run for the reward: showReward, then UShowReward with
-                        // the reward param.
-                        AD.Call("showReward");
-                    }
+                    // Two native methods run for the reward: showReward, then UShowReward with
+                    // the reward param.
+                    currentActivity.Call("showReward");
                     currentActivity.Call("UShowReward", ID);
                 }
                 else

@@ -35,7 +35,7 @@ public class SettingsPopupController : MonoBehaviour
     public void BloodChanged()
     {
         // Only a blood slider value of exactly 1 turns it on.
-        SettingsManager.SetBloodStatus(BloodSlider.value == 1 ? true : false);
+        SettingsManager.SetBloodStatus(BloodSlider.value == 1);
     }
 
     public void SoundVolumeChanged()

@@ -77,7 +77,7 @@ public class WeaponsManager : MonoBehaviour
         Dictionary<string, UpgradeLevelParseHelper> savedWeaponUpgrades = new Dictionary<string, UpgradeLevelParseHelper>();
         for (int i = 0; i < _upgrades.Count; i++)
         {
-            savedWeaponUpgrades.Add((string)_upgrades[i]["Name"], JsonUtility.FromJson<UpgradeLevelParseHelper>(_upgrades[i].ToString()));
+            savedWeaponUpgrades.Add(_upgrades[i]["Name"], JsonUtility.FromJson<UpgradeLevelParseHelper>(_upgrades[i].ToString()));
         }
 
         string jsonstr = Resources.Load<TextAsset>("weapons").text;
