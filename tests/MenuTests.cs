@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The menu jobs (1-13), played through the host's commands, then the rules they rest on.
+/// The menu jobs, played through the host's commands, then the rules they rest on.
 /// </summary>
 [Collection("game")]
 public class MenuTests

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The shooting level (jobs 14-17), played through the host's commands, then the rules they rest on.
+/// The shooting level, played through the host's commands, then the rules they rest on.
 /// Every post stands 1.5 m up looking along +z; targets stand 30 m ahead, the crowd walks on the ray
 /// 30° to the right (the look limit).
 /// </summary>
